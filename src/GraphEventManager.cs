@@ -1,0 +1,12 @@
+namespace MelviRix.Graph.Control
+{
+    public class GraphEventManager
+    {
+        private GraphCanvas canvas;
+
+        public GraphEventManager(GraphCanvas canvas)
+        {
+            this.canvas = canvas;
+        }
+    }
+}

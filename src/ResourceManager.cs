@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace MelviRix.Graph.Control
+{
+
+    public class ResourceManager
+    {
+        private Dictionary<string, Image> imageDict = new Dictionary<string, Image>();
+
+        public ResourceManager()
+        {
+        }
+
+        public void Setup(Dictionary<string, Image> images)
+        {
+            imageDict.Clear();
+            foreach(var v in images)
+            {
+                imageDict.Add(v.Key, v.Value);
+            }
+        }
+
+        public Image GetImage(string fileName)
+        {
+            Image result = null;
+            Image temp = null;
+            if(imageDict.TryGetValue(fileName, out temp)==true)
+            {
+                if(temp!=null)
+                {
+                    result = temp;
+                }
+            }
+
+            return result;
+        }
+    }
+}
