@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MelviRix.Platform;
 using MelviRix.Graph.Core;
-using MelviRix.Graph.Panel;
 
 
 namespace MelviRix.Graph.Control

@@ -57,8 +57,8 @@ namespace MelviRix.Graph.Control
         {
             if (IsVisible())
             {
-                System.Drawing.Rectangle loc;
-                GetLocation(out loc);
+                System.Drawing.Rectangle loc = new System.Drawing.Rectangle();
+                GetLocation(ref loc);
                 loc.Width -= 1;
                 loc.Height -= 1;
 

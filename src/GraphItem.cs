@@ -144,40 +144,40 @@ namespace MelviRix.Graph.Control
         #endregion
 
         #region Public Static Methods
-        public static void DrawBorder(object dc, Rectangle rect, PColor lineColor, int lineSize, PColor fillColor, bool fill)
+        public static void DrawBorder(object dc, System.Drawing.Rectangle rect, PColor lineColor, int lineSize, PColor fillColor, bool fill)
         {
             if (fill)
                 DrawIF.FillRectangle(dc, fillColor, rect);
 
             if (lineSize > 0)
             {
-                var r2 = new Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+                var r2 = new System.Drawing.Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
                 DrawIF.DrawRectangle(dc, lineColor, r2, 1);
             }
         }
 
-        public static void DrawImage(object dc, Rectangle rect, PBitmap bitmap, ImageConfigs config)
+        public static void DrawImage(object dc, System.Drawing.Rectangle rect, PBitmap bitmap, ImageConfigs config)
         {
             var imageWidth = bitmap.BitmapSize.Width;
             var imageHeight = bitmap.BitmapSize.Height;
-            var sourceRect = new Rectangle(0, 0, imageWidth, imageHeight);
+            var sourceRect = new System.Drawing.Rectangle(0, 0, imageWidth, imageHeight);
             switch (config)
             {
-                case ImageConfigs.Original:
+                case ImageConfigs.LeftTop:
                     {
                         var width = rect.Width < imageWidth ? rect.Width : imageWidth;
                         var height = rect.Height < imageHeight ? rect.Height : imageHeight;
                         // Only draw visible region
                         DrawIF.DrawBitmap(dc, bitmap,
-                                            new Rectangle(rect.Left, rect.Top, width, height),
-                                            new Rectangle(0, 0, width, height));
+                                            new System.Drawing.Rectangle(rect.Left, rect.Top, width, height),
+                                            new System.Drawing.Rectangle(0, 0, width, height));
                     }
                     break;
                 case ImageConfigs.Center:
                     {
                         int centerX = rect.Left + rect.Width / 2;
                         int centerY = rect.Top + rect.Height / 2;
-                        var r = new Rectangle(centerX - imageWidth / 2, centerY - imageHeight / 2, imageWidth, imageHeight);
+                        var r = new System.Drawing.Rectangle(centerX - imageWidth / 2, centerY - imageHeight / 2, imageWidth, imageHeight);
                         DrawIF.DrawBitmap(dc, bitmap, r, sourceRect);
                     }
                     break;
@@ -195,21 +195,21 @@ namespace MelviRix.Graph.Control
                         double fitedHeight = ratio * imageHeight;
                         int centerX = rect.Left + rect.Width / 2;
                         int centerY = rect.Top + rect.Height / 2;
-                        var r = new Rectangle(centerX - (int)(fitedWidth / 2), centerY - (int)(fitedHeight / 2), (int)fitedWidth, (int)fitedHeight);
+                        var r = new System.Drawing.Rectangle(centerX - (int)(fitedWidth / 2), centerY - (int)(fitedHeight / 2), (int)fitedWidth, (int)fitedHeight);
                         DrawIF.DrawBitmap(dc, bitmap, r, sourceRect);
                     }
                     break;
                 case ImageConfigs.FitWidth:
                     {
                         // fit width, keep height
-                        var r = new Rectangle(rect.Left, rect.Top, rect.Width, imageHeight);
+                        var r = new System.Drawing.Rectangle(rect.Left, rect.Top, rect.Width, imageHeight);
                         DrawIF.DrawBitmap(dc, bitmap, r, sourceRect);
                     }
                     break;
                 case ImageConfigs.FitHeight:
                     {
                         // fit height, keep width
-                        var r = new Rectangle(rect.Left, rect.Top, imageWidth, rect.Height);
+                        var r = new System.Drawing.Rectangle(rect.Left, rect.Top, imageWidth, rect.Height);
                         DrawIF.DrawBitmap(dc, bitmap, r, sourceRect);
                     }
                     break;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using MelviRix.Platform;
 using MelviRix.Graph.Core;
 using System.Drawing;
-using MelviRix.Graph.Trend;
 using MelviRix.Data.Core;
 
 namespace MelviRix.Graph.Control
@@ -86,7 +85,7 @@ namespace MelviRix.Graph.Control
         /// <param name="dc">绘制上下文</param>
         public override void DrawPrivate(Object dc)
         {
-            Rectangle rect = new Rectangle();
+            System.Drawing.Rectangle rect = new System.Drawing.Rectangle();
 
             if (IsVisible())
             {
@@ -112,7 +111,7 @@ namespace MelviRix.Graph.Control
                 if (fontSize > 0)
                 {
                     int hight = ParamHelper.PointsToPixels(fontSize);
-                    var rect_ = new Rectangle(rect.X, rect.Y + (rect.Height - hight) / 2, rect.Width, rect.Height);
+                    var rect_ = new System.Drawing.Rectangle(rect.X, rect.Y + (rect.Height - hight) / 2, rect.Width, rect.Height);
                     DrawIF.DrawText(dc, rect_, fontSize, text, foreColor, HorizontalAlignment, FontName);
                 }
                 else

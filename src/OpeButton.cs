@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using MelviRix.Platform;
 using MelviRix.Graph.Core;
-using MelviRix.Graph.Trend;
 using System.Drawing;
 
 namespace MelviRix.Graph.Control
@@ -150,7 +149,7 @@ namespace MelviRix.Graph.Control
                     {
                         switch (ButtonAction)
                         {
-                            case ButtonActions.ScreenChange:
+                            case ButtonActions.PageChange:
                                 graphCanvas.ChangeBoard(ScreenNo);
                                 break;
                             case ButtonActions.ImageDisp:
@@ -249,11 +248,11 @@ namespace MelviRix.Graph.Control
             String drawText;
             PColor drawTextColor, drawFillColor;
             GetDrawParam(out drawText, out drawTextColor, out drawFillColor);
-            Rectangle rect = new Rectangle();
+            System.Drawing.Rectangle rect = new System.Drawing.Rectangle();
             GetLocation(ref rect);
             switch (Shape)
             {
-                case GraphShapes.FlatRect:
+                case GraphShapes.Rectangle:
                     DrawRectButtonStatusA(dc, rect, drawText, drawTextColor, FontSize, BorderOn, BorderWidth, BorderColor,
                         Fill, drawFillColor, CornerStatus, FontName);
                     break;
@@ -273,11 +272,11 @@ namespace MelviRix.Graph.Control
             String drawText;
             PColor drawTextColor, drawFillColor;
             GetDrawParam(out drawText, out drawTextColor, out drawFillColor);
-            Rectangle rect = new Rectangle();
+            System.Drawing.Rectangle rect = new System.Drawing.Rectangle();
             GetLocation(ref rect);
             switch (Shape)
             {
-                case GraphShapes.FlatRect:
+                case GraphShapes.Rectangle:
                     DrawRectButtonStatusB(dc, rect, drawText, drawTextColor, FontSize, BorderOn, BorderWidth, BorderColor,
                         Fill, drawFillColor, CornerStatus, FontName);
                     break;
@@ -418,7 +417,7 @@ namespace MelviRix.Graph.Control
         /// <param name="fillColor">填充颜色</param>
         /// <param name="cornerStatus">是否绘制转角</param>
         /// <param name="fontName">字体名称</param>
-        private static void DrawRectButtonStatusA(Object dc, Rectangle rect, String text, PColor textColor,
+        private static void DrawRectButtonStatusA(Object dc, System.Drawing.Rectangle rect, String text, PColor textColor,
             int fontSize, Boolean borderOn, int borderWidth, PColor borderColor, Boolean fillOn,
             PColor fillColor, CornerStatuses cornerStatus, String fontName)
         {
@@ -440,7 +439,7 @@ namespace MelviRix.Graph.Control
                     DrawIF.FillRoundShadowedRectangle(dc, rect, buttonShadowSize, fillColor, belowColor, aboveColor);
                 }
             }
-            Rectangle textRect = CalcTextRect(rect, borderOn, borderWidth, false);
+            System.Drawing.Rectangle textRect = CalcTextRect(rect, borderOn, borderWidth, false);
             if (fontSize > 0)
             {
                 DrawIF.DrawText(dc, textRect, fontSize, text, textColor, Alignment.MiddleCenter, fontName);
@@ -466,7 +465,7 @@ namespace MelviRix.Graph.Control
         /// <param name="fillColor">填充颜色</param>
         /// <param name="cornerStatus">是否绘制转角</param>
         /// <param name="fontName">字体名称</param>
-        private static void DrawRectButtonStatusB(Object dc, Rectangle rect, String text, PColor textColor,
+        private static void DrawRectButtonStatusB(Object dc, System.Drawing.Rectangle rect, String text, PColor textColor,
             int fontSize, Boolean borderOn, int borderWidth, PColor borderColor, Boolean fillOn,
             PColor fillColor, CornerStatuses cornerStatus, String fontName)
         {
@@ -487,7 +486,7 @@ namespace MelviRix.Graph.Control
                     DrawIF.FillRoundShadowedRectangle(dc, rect, buttonShadowSize, fillColor, dark, dark);
                 }
             }
-            Rectangle textRect = CalcTextRect(rect, borderOn, borderWidth, true);
+            System.Drawing.Rectangle textRect = CalcTextRect(rect, borderOn, borderWidth, true);
             if (fontSize > 0)
             {
                 DrawIF.DrawText(dc, textRect, fontSize, text, textColor, Alignment.MiddleCenter, fontName);
@@ -512,7 +511,7 @@ namespace MelviRix.Graph.Control
         /// <param name="fillOn">绘制内部标志</param>
         /// <param name="fillColor">填充颜色</param>
         /// <param name="fontName">字体名称</param>
-        private static void DrawRoundButtonStatusA(Object dc, Rectangle rect, String text, PColor textColor,
+        private static void DrawRoundButtonStatusA(Object dc, System.Drawing.Rectangle rect, String text, PColor textColor,
             int fontSize, Boolean borderOn, int borderWidth, PColor borderColor, Boolean fillOn,
             PColor fillColor, String fontName)
         {
@@ -525,15 +524,15 @@ namespace MelviRix.Graph.Control
             {
                 PColor belowColor = default(PColor), aboveColor = default(PColor);
                 GraphObj.GetShadeColor(fillColor, ref belowColor, ref aboveColor);
-                Rectangle rect_ = new Rectangle(rect.Left, rect.Top, rect.Width, rect.Height);
+                System.Drawing.Rectangle rect_ = new System.Drawing.Rectangle(rect.Left, rect.Top, rect.Width, rect.Height);
                 float alfa = (float)(Math.Atan((rect.Height * 1.0) / rect.Width) * 180.0 / Math.PI);
                 DrawIF.FillPie(dc, rect_, -alfa, 180, aboveColor);
                 DrawIF.FillPie(dc, rect_, 180 - alfa, 180, belowColor);
-                Rectangle rect2 = rect;
+                System.Drawing.Rectangle rect2 = rect;
                 rect2.Inflate(-buttonShadowSize, -buttonShadowSize);
                 DrawIF.FillEllipse(dc, rect2, fillColor);
             }
-            Rectangle textRect = CalcTextRect(rect, borderOn, borderWidth, false);
+            System.Drawing.Rectangle textRect = CalcTextRect(rect, borderOn, borderWidth, false);
             int shortSide = textRect.Width < textRect.Height ? textRect.Width : textRect.Height;
             textRect.Inflate(-shortSide / 8, -shortSide / 8);
             if (fontSize > 0)
@@ -560,7 +559,7 @@ namespace MelviRix.Graph.Control
         /// <param name="fillOn">绘制内部标志</param>
         /// <param name="fillColor">填充颜色</param>
         /// <param name="fontName">字体名称</param>
-        private static void DrawRoundButtonStatusB(Object dc, Rectangle rect, String text, PColor textColor,
+        private static void DrawRoundButtonStatusB(Object dc, System.Drawing.Rectangle rect, String text, PColor textColor,
             int fontSize, Boolean borderOn, int borderWidth, PColor borderColor, Boolean fillOn,
             PColor fillColor, String fontName)
         {
@@ -572,15 +571,15 @@ namespace MelviRix.Graph.Control
             if (fillOn)
             {
                 PColor dark = GraphObj.GetDarkColor(fillColor);
-                Rectangle rect_ = new Rectangle(rect.Left, rect.Top, rect.Width, rect.Height);
+                System.Drawing.Rectangle rect_ = new System.Drawing.Rectangle(rect.Left, rect.Top, rect.Width, rect.Height);
                 float alfa = (float)(Math.Atan((rect.Height * 1.0) / rect.Width) * 180.0 / Math.PI);
                 DrawIF.FillPie(dc, rect_, -alfa, 180, dark);
                 DrawIF.FillPie(dc, rect_, 180 - alfa, 180, dark);
-                Rectangle rect2 = rect;
+                System.Drawing.Rectangle rect2 = rect;
                 rect2.Inflate(-buttonShadowSize, -buttonShadowSize);
                 DrawIF.FillEllipse(dc, rect2, fillColor);
             }
-            Rectangle textRect = CalcTextRect(rect, borderOn, borderWidth, true);
+            System.Drawing.Rectangle textRect = CalcTextRect(rect, borderOn, borderWidth, true);
             if (fontSize > 0)
             {
                 DrawIF.DrawText(dc, textRect, fontSize, text, textColor, Alignment.MiddleCenter, fontName);
@@ -625,9 +624,9 @@ namespace MelviRix.Graph.Control
         /// <param name="borderWidth">边框宽度</param>
         /// <param name="borderColor">边框颜色</param>
         /// <param name="cornerStatus">转角状态</param>
-        private static void DrawRectBorder(Object dc, Rectangle rect, int borderWidth, PColor borderColor, CornerStatuses cornerStatus)
+        private static void DrawRectBorder(Object dc, System.Drawing.Rectangle rect, int borderWidth, PColor borderColor, CornerStatuses cornerStatus)
         {
-            Rectangle rect_ = new Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+            System.Drawing.Rectangle rect_ = new System.Drawing.Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
             if (cornerStatus == CornerStatuses.Square)
             {
                 DrawIF.DrawRectangle(dc, borderColor, rect_, borderWidth);
@@ -645,9 +644,9 @@ namespace MelviRix.Graph.Control
         /// <param name="rect">外框</param>
         /// <param name="borderWidth">边框宽度</param>
         /// <param name="borderColor">边框颜色</param>
-        private static void DrawRoundBorder(Object dc, Rectangle rect, int borderWidth, PColor borderColor)
+        private static void DrawRoundBorder(Object dc, System.Drawing.Rectangle rect, int borderWidth, PColor borderColor)
         {
-            Rectangle rect_ = rect;
+            System.Drawing.Rectangle rect_ = rect;
             rect_.Inflate(-borderWidth + 1, -borderWidth + 1);
             DrawIF.DrawEllipse(dc, rect_, borderColor, borderWidth);
         }
@@ -660,10 +659,10 @@ namespace MelviRix.Graph.Control
         /// <param name="borderWidth">边框宽度</param>
         /// <param name="buttonDown">按鼠标状态标志</param>
         /// <returns>字符串的环绕矩形</returns>
-        private static Rectangle CalcTextRect(Rectangle rect, Boolean borderOn, int borderWidth, Boolean buttonDown)
+        private static System.Drawing.Rectangle CalcTextRect(System.Drawing.Rectangle rect, Boolean borderOn, int borderWidth, Boolean buttonDown)
         {
             int pad = borderOn ? borderWidth + buttonShadowSize : buttonShadowSize;
-            Rectangle textRect = new Rectangle(rect.X + pad, rect.Y + pad, rect.Width - pad * 2, rect.Height - pad * 2);
+            System.Drawing.Rectangle textRect = new System.Drawing.Rectangle(rect.X + pad, rect.Y + pad, rect.Width - pad * 2, rect.Height - pad * 2);
             if (buttonDown)
             {
                 textRect.Offset(-buttonShadowSize, -buttonShadowSize);

@@ -10,5 +10,5 @@ namespace MelviRix.Graph.Control
     /// <param name="text">編集前テキスト</param>
     /// <param name="fontSize">文字サイズ</param>
     /// <param name="textChanged">編集後テキスト受け渡し先</param>
-    public delegate void TextEditEventHandler(Rectangle location, String text, int fontSize, Action<String> textChanged);
+    public delegate void TextEditEventHandler(System.Drawing.Rectangle location, String text, int fontSize, Action<String> textChanged);
 }

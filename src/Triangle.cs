@@ -86,7 +86,7 @@ namespace MelviRix.Graph.Control
         /// <param name="dc">デバイスコンテキスト</param>
         public override void DrawPrivate(object dc)
         {
-            Rectangle location = new Rectangle();
+            System.Drawing.Rectangle location = new System.Drawing.Rectangle();
             if (IsVisible())
             {
                 this.GetLocation(ref location);
@@ -146,7 +146,7 @@ namespace MelviRix.Graph.Control
                 {
                     // ピクセル値に変換する
                     int newSize = ParamHelper.PointsToPixels(fontSize);
-                    Rectangle drawLoc = new Rectangle(location.X, location.Y + (location.Height - newSize) / 2, location.Width, location.Height);
+                    System.Drawing.Rectangle drawLoc = new System.Drawing.Rectangle(location.X, location.Y + (location.Height - newSize) / 2, location.Width, location.Height);
                     // 文字列表示
                     DrawIF.DrawText(dc, drawLoc, fontSize, text, foreColor, this.HorizontalAlignment, null);
                 }
