@@ -160,5 +160,16 @@ namespace MelviRix.Graph.Control.Tests
             var canvas = new GraphCanvas(0, 0, 200, 150, 0, FillMode.Solid, Platform.PColor.Black, Platform.PColor.White, null);
             Assert.False(canvas.LoadSettingFile(path));
         }
+
+        [Fact]
+        public void SampleLoadsAndIsPackedFromItsText()
+        {
+            var dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../example/");
+            var canvas = new GraphCanvas(0, 0, 640, 480, 1, FillMode.Solid, Platform.PColor.Black, Platform.PColor.White, null);
+            Assert.True(canvas.LoadSettingFile(dir + "Sample.zip"));
+            Assert.Equal(2, canvas.GetChildNum());
+            var latin1 = System.Text.Encoding.GetEncoding("iso-8859-1");
+            Assert.Contains(latin1.GetString(File.ReadAllBytes(dir + "Sample/DisplayConf.SCD")), latin1.GetString(File.ReadAllBytes(dir + "Sample.zip")));
+        }
     }
 }
