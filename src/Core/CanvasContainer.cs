@@ -57,6 +57,8 @@ namespace MelviRix.Graph.Core
         {
             base.OnMouseMove(e);
             Pane?.MouseMove(Button(e), PanePoint(e));
+            if (e.Button != System.Windows.Forms.MouseButtons.None)
+                Invalidate(); // a pressed part draws its look on the screen
         }
 
         /// <summary>Hands the double click to the pane.</summary>
