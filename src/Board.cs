@@ -23,7 +23,7 @@ namespace MelviRix.Graph.Control
             if (ParamHelper.IsParamExist(setting, "DisplayNo"))
                 DisplayNo = (int)ParamHelper.GetParamValue(setting, "DisplayNo", typeof(int));
             string name = null;
-            var partSetting = new List<string>();
+            List<string> partSetting = null;
             foreach (var line in setting)
             {
                 if (line.StartsWith(PART_BEGIN))

@@ -76,7 +76,7 @@ namespace MelviRix.Graph.Control
                 case CondTypeEnum.Alarm:
                     IEnumerable<IChannel> channels = dataProvider.GetChannels();
                     if (alarmTarget == CondAlarmTarget.Tag)
-                        channels = channels.Where(c => c == DataAccess.GetChannel(dataProvider, tag));
+                        channels = new[] { DataAccess.GetChannel(dataProvider, tag) }.Where(c => c != null);
                     else if (alarmTarget == CondAlarmTarget.Group)
                         channels = channels.Where(c => c.GetAlarmGroup() == group);
                     return channels.Any(c => (c.GetAlarmLevels() & (int)alarmLevel) != 0);
