@@ -77,7 +77,10 @@ namespace MelviRix.Graph.Control
                     backColor = action.BackColor;
                 }
 
-                Drawer.DrawEllipse(dc, loc, borderColor, BorderWidth);
+                if (Fill)
+                    Drawer.FillEllipse(dc, loc, backColor);
+                if (BorderOn)
+                    Drawer.DrawEllipse(dc, loc, borderColor, BorderWidth, BorderType);
                 if (fontSize > 0)
                 {
                     var size = ParamHelper.PointsToPixels(fontSize);

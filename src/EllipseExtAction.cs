@@ -26,7 +26,7 @@ namespace MelviRix.Graph.Control
             base.SetSetting(setting, resMgr, eventMgr);
             // font settings
             this.Text = (string)ParamHelper.GetParamValue(setting, "Text", typeof(string));
-            this.FontSize = (int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int));
+            this.FontSize = ParamHelper.PixelsToPoints((int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int)));
             this.FontColor = (PColor)ParamHelper.GetParamValue(setting, "FontColor", typeof(PColor));
 
             this.BorderColor = (PColor)ParamHelper.GetParamValue(setting, "LineColorDef", typeof(PColor));

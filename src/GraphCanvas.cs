@@ -72,14 +72,11 @@ namespace MelviRix.Graph.Control
                         }
                         else
                         {
-                            // image content
-                            using (var stream = new MemoryStream(content))
+                            // image content (the image reads its stream while it lives: keep it open)
+                            var img = Image.FromStream(new MemoryStream(content));
+                            if (!imageBlocks.ContainsKey(keyStr))
                             {
-                                var img = Image.FromStream(stream);
-                                if (!imageBlocks.ContainsKey(keyStr))
-                                {
-                                    imageBlocks.Add(keyStr, img);
-                                }
+                                imageBlocks.Add(keyStr, img);
                             }
                         }
                     }

@@ -94,7 +94,8 @@ namespace MelviRix.Graph.Control
                 {
                     actSetting.Add(item);
                     var dispAct = CreateExtAction(actSetting, resMgr, eventMgr);
-                    ExtActions.Add(dispAct);
+                    if (dispAct != null)
+                        ExtActions.Add(dispAct);
                     actSetting.Clear();
                 }
                 else if (start)
@@ -144,7 +145,7 @@ namespace MelviRix.Graph.Control
         #endregion
 
         #region Public Static Methods
-        public static void DrawBorder(object dc, System.Drawing.Rectangle rect, PColor lineColor, int lineSize, PColor fillColor, bool fill)
+        public static void DrawBorder(object dc, System.Drawing.Rectangle rect, PColor lineColor, int lineSize, PColor fillColor, bool fill, LineTypes lineType = LineTypes.Solid)
         {
             if (fill)
                 DrawIF.FillRectangle(dc, fillColor, rect);
@@ -152,7 +153,7 @@ namespace MelviRix.Graph.Control
             if (lineSize > 0)
             {
                 var r2 = new System.Drawing.Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
-                DrawIF.DrawRectangle(dc, lineColor, r2, 1);
+                DrawIF.DrawRectangle(dc, lineColor, r2, 1, lineType);
             }
         }
 

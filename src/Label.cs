@@ -104,9 +104,9 @@ namespace MelviRix.Graph.Control
                     borderColor = extAction.BorderColor;
                     backColor = extAction.BackColor;
                 }
-                if (this.BorderOn) // 显示边框
+                if (this.BorderOn || this.Fill) // 显示边框或填充
                 {
-                    DrawBorder(dc, rect, borderColor, BorderWidth, backColor, Fill);
+                    DrawBorder(dc, rect, borderColor, BorderOn ? BorderWidth : 0, backColor, Fill, BorderType);
                 }
                 if (fontSize > 0)
                 {
@@ -166,7 +166,7 @@ namespace MelviRix.Graph.Control
         {
             base.SetSetting(setting, resMgr, eventMgr);
             Text = (String)ParamHelper.GetParamValue(setting, "Text", typeof(String));                  // 显示串
-            FontSize = (int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int));
+            FontSize = ParamHelper.PixelsToPoints((int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int)));
             FontColor = (PColor)ParamHelper.GetParamValue(setting, "FontColor", typeof(PColor));        // 字体颜色
             BorderColor = (PColor)ParamHelper.GetParamValue(setting, "LineColorDef", typeof(PColor));   // 边框颜色
             PColor fillColor = (PColor)ParamHelper.GetParamValue(setting, "FillColor", typeof(PColor));   // 填充色

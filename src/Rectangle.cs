@@ -89,11 +89,14 @@ namespace MelviRix.Graph.Control
             }
             if (CornerStatus == CornerStatus.Square)
             {
-                DrawBorder(dc, realLoc, borderColor, BorderWidth, backColor, Fill);
+                DrawBorder(dc, realLoc, borderColor, BorderOn ? BorderWidth : 0, backColor, Fill, BorderType);
             }
             else
             {
-                DrawIF.DrawRoundRectangle(dc, realLoc, backColor, BorderWidth);
+                if (Fill)
+                    DrawIF.FillRoundRectangle(dc, realLoc, backColor);
+                if (BorderOn)
+                    DrawIF.DrawRoundRectangle(dc, realLoc, borderColor, BorderWidth, BorderType);
             }
             if (fontSize > 0)
             {                

@@ -140,7 +140,10 @@ namespace MelviRix.Graph.Control
                         p3 = new Point(X + Width - 1, Y + Height - 1);
                         break;
                 }
-                DrawIF.DrawPolygon(dc, bordercolor, new Point[] { p1, p2, p3 }, this.BorderWidth);
+                if (this.Fill)
+                    DrawIF.FillPolygon(dc, bgcolor, new Point[] { p1, p2, p3 });
+                if (this.BorderOn)
+                    DrawIF.DrawPolygon(dc, bordercolor, new Point[] { p1, p2, p3 }, this.BorderWidth, this.BorderType);
 
                 if (fontSize > 0)
                 {

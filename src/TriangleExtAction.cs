@@ -51,7 +51,7 @@ namespace MelviRix.Graph.Control
         {
             base.SetSetting(setting, resMgr, eventMgr);
             this.Text = (string)ParamHelper.GetParamValue(setting, "Text", typeof(String));
-            this.FontSize = (int)ParamHelper.GetParamValue(setting, "FontSize", typeof(Int32));
+            this.FontSize = ParamHelper.PixelsToPoints((int)ParamHelper.GetParamValue(setting, "FontSize", typeof(Int32)));
             this.FontColor = (PColor)ParamHelper.GetParamValue(setting, "FontColor", typeof(PColor));
             this.BorderColor = (PColor)ParamHelper.GetParamValue(setting, "LineColorDef", typeof(PColor));
             PColor fillcolor = (PColor)ParamHelper.GetParamValue(setting, "FillColor", typeof(PColor));

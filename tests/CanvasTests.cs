@@ -38,9 +38,13 @@ namespace MelviRix.Graph.Control.Tests
         [Theory]
         [InlineData("Label", "", "10,10=0000FF 30,20=FF0000 49,29=0000FF 9,9=FFFFFF 50,30=FFFFFF")]
         [InlineData("Rectangle", "X\t60|Y\t40", "60,40=0000FF 80,50=FF0000 99,59=0000FF 30,20=FFFFFF")]
-        [InlineData("Rectangle", "CornerStatus\tRound", "10,10=FFFFFF 30,10=FF0000 30,20=FFFFFF")]
-        [InlineData("Ellipse", "Height\t40", "10,10=FFFFFF 30,10=0000FF 10,30=0000FF 30,30=FFFFFF")]
-        [InlineData("Triangle", "DispDirect\tUp", "30,29=0000FF 11,11=FFFFFF 30,20=FFFFFF")]
+        [InlineData("Label", "LineColor\tNone", "10,10=FF0000 30,20=FF0000")]
+        [InlineData("Rectangle", "LineColor\tNone", "10,10=FF0000 30,20=FF0000")]
+        [InlineData("Rectangle", "CornerStatus\tRound", "10,10=FFFFFF 30,10=0000FF 30,20=FF0000")]
+        [InlineData("Ellipse", "Height\t40", "10,10=FFFFFF 30,10=0000FF 10,30=0000FF 30,30=FF0000")]
+        [InlineData("Ellipse", "Height\t40|LineColor\tNone|Fill\tNone", "30,10=FFFFFF 10,30=FFFFFF 30,30=FFFFFF")]
+        [InlineData("Triangle", "DispDirect\tUp", "30,29=0000FF 11,11=FFFFFF 30,20=FF0000")]
+        [InlineData("Triangle", "LineColor\tNone|Fill\tNone", "30,29=FFFFFF 30,20=FFFFFF")]
         [InlineData("Triangle", "DispDirect\tDown", "30,10=0000FF 11,28=FFFFFF")]
         [InlineData("Triangle", "DispDirect\tLeft", "49,20=0000FF 11,11=FFFFFF")]
         [InlineData("Triangle", "DispDirect\tRight", "10,20=0000FF 48,11=FFFFFF")]
@@ -55,6 +59,26 @@ namespace MelviRix.Graph.Control.Tests
                 var parts = item.Split(',', '=');
                 Assert.True(Convert.ToUInt32(parts[2], 16) == Pixel(canvas, int.Parse(parts[0]), int.Parse(parts[1])), item);
             }
+        }
+
+        [Theory]
+        [InlineData("Label", "")]
+        [InlineData("Rectangle", "CornerStatus\tRound")]
+        [InlineData("Ellipse", "Height\t40")]
+        [InlineData("Triangle", "")]
+        public void DottedBorderDrawsFewerBorderPixels(string type, string settings)
+        {
+            int blue(string lineType)
+            {
+                var canvas = Show(new MemoryDataProvider(), Board(1, Part(type, "Fill\tNone", "LineType\t" + lineType, settings)));
+                int count = 0;
+                for (int y = 0; y < 60; y++)
+                    for (int x = 0; x < 60; x++)
+                        count += Pixel(canvas, x, y) == 0x0000FFu ? 1 : 0;
+                return count;
+            }
+            int solid = blue("Solid");
+            Assert.InRange(blue("Dot"), 1, solid - 1);
         }
 
         [Fact]

@@ -46,6 +46,35 @@ namespace MelviRix.Graph.Control.Tests
             Assert.Equal(own, Pixel(canvas, x + 100, y));
         }
 
+        // the ext action's FontSize is in pixels, as the part's own
+        [Theory]
+        [InlineData("Label")]
+        [InlineData("Rectangle")]
+        [InlineData("Ellipse")]
+        [InlineData("Triangle")]
+        public void ExtActionTextIsSizedAsThePartsOwn(string type)
+        {
+            var provider = new MemoryDataProvider();
+            provider.AddChannel(1, 60, 0, 100, "V", 1);
+            var own = Show(provider, Board(1, Part(type, "Text\tW", "FontSize\t24", "Height\t40")));
+            var ext = Show(provider, Board(1, Part(type, new[] { "Height\t40", "ExtActBegin", "ExtActNo\t1", "ExtActValid\tOn", "Text\tW",
+                "FontSize\t24", "FontColor\t0\t0\t0", "LineColorDef\t0\t0\t255", "FillColor\t255\t0\t0", "TransLevel\t0" }
+                .Concat(Above50).Concat(new[] { "ExtActEnd" }).ToArray())));
+            for (int y = 0; y < 60; y++)
+                for (int x = 0; x < 60; x++)
+                    Assert.True(Pixel(own, x, y) == Pixel(ext, x, y), x + "," + y);
+        }
+
+        [Fact]
+        public void ExtActionOfPartWithoutExtActionClassIsSkipped()
+        {
+            var provider = new MemoryDataProvider();
+            provider.AddChannel(1, 60, 0, 100, "V", 1);
+            var canvas = Show(provider, Board(1, Part("Digital", new[] { "ExtActBegin", "ExtActNo\t1", "ExtActValid\tOn" }
+                .Concat(Above50).Concat(new[] { "ExtActEnd" }).ToArray())));
+            Assert.Contains(Enumerable.Range(10, 40), x => Pixel(canvas, x, 20) != 0xFFFFFFu);
+        }
+
         [Fact]
         public void TimerRedrawsOnEverySecondTickWhileAlarmsShown()
         {
