@@ -140,10 +140,11 @@ namespace MelviRix.Graph.Control
                         p3 = new Point(X + Width - 1, Y + Height - 1);
                         break;
                 }
+                Point[] points = { p1, p2, p3 };
                 if (this.Fill)
-                    DrawIF.FillPolygon(dc, bgcolor, new Point[] { p1, p2, p3 });
+                    DrawIF.FillPolygon(dc, bgcolor, points);
                 if (this.BorderOn)
-                    DrawIF.DrawPolygon(dc, bordercolor, new Point[] { p1, p2, p3 }, this.BorderWidth, this.BorderType);
+                    DrawIF.DrawPolygon(dc, bordercolor, points, this.BorderWidth, this.BorderType);
 
                 if (fontSize > 0)
                 {

@@ -11,6 +11,12 @@ namespace MelviRix.Graph.Control.Tests
     {
         static readonly string[] Above50 = { "CondBegin", "CondType\tCompValue", "CondTag\t1", "CondComp\tS", "CondValue\t50", "CondEnd" };
 
+        // an ext action block with the keys given, holding while channel 1 is above 50
+        static string[] ExtAction(string valid, params string[] keys)
+        {
+            return new[] { "ExtActBegin", "ExtActNo\t1", "ExtActValid\t" + valid }.Concat(keys).Concat(Above50).Concat(new[] { "ExtActEnd" }).ToArray();
+        }
+
         [Fact]
         public void VisibleActionShowsPartWhileConditionHolds()
         {
@@ -34,9 +40,9 @@ namespace MelviRix.Graph.Control.Tests
         {
             var provider = new MemoryDataProvider();
             var channel = provider.AddChannel(1, 40, 0, 100, "V", 1);
-            string[] extAction(string valid) => new[] { "ExtActBegin", "ExtActNo\t1", "ExtActValid\t" + valid, "Text\t", "FontSize\t0",
+            string[] extAction(string valid) => ExtAction(valid, "Text\t", "FontSize\t0",
                 "FontColor\t0\t0\t0", "LineColorDef\t0\t255\t0", "FillColor\t255\t0\t0", "TransLevel\t0", "EnableTextClr\t0\t0\t0",
-                "DisableTextClr\t0\t0\t0", "EnableFillClr\t0\t255\t0", "DisableFillClr\t0\t0\t0" }.Concat(Above50).Concat(new[] { "ExtActEnd" }).ToArray();
+                "DisableTextClr\t0\t0\t0", "EnableFillClr\t0\t255\t0", "DisableFillClr\t0\t0\t0");
             var canvas = Show(provider,
                 Board(1, Part(type, extAction("On")), Part(type, new[] { "X\t110" }.Concat(extAction("Off")).ToArray())));
             Assert.Equal(own, Pixel(canvas, x, y));
@@ -57,9 +63,8 @@ namespace MelviRix.Graph.Control.Tests
             var provider = new MemoryDataProvider();
             provider.AddChannel(1, 60, 0, 100, "V", 1);
             var own = Show(provider, Board(1, Part(type, "Text\tW", "FontSize\t24", "Height\t40")));
-            var ext = Show(provider, Board(1, Part(type, new[] { "Height\t40", "ExtActBegin", "ExtActNo\t1", "ExtActValid\tOn", "Text\tW",
-                "FontSize\t24", "FontColor\t0\t0\t0", "LineColorDef\t0\t0\t255", "FillColor\t255\t0\t0", "TransLevel\t0" }
-                .Concat(Above50).Concat(new[] { "ExtActEnd" }).ToArray())));
+            var ext = Show(provider, Board(1, Part(type, new[] { "Height\t40" }.Concat(ExtAction("On", "Text\tW", "FontSize\t24",
+                "FontColor\t0\t0\t0", "LineColorDef\t0\t0\t255", "FillColor\t255\t0\t0", "TransLevel\t0")).ToArray())));
             for (int y = 0; y < 60; y++)
                 for (int x = 0; x < 60; x++)
                     Assert.True(Pixel(own, x, y) == Pixel(ext, x, y), x + "," + y);
@@ -70,8 +75,7 @@ namespace MelviRix.Graph.Control.Tests
         {
             var provider = new MemoryDataProvider();
             provider.AddChannel(1, 60, 0, 100, "V", 1);
-            var canvas = Show(provider, Board(1, Part("Digital", new[] { "ExtActBegin", "ExtActNo\t1", "ExtActValid\tOn" }
-                .Concat(Above50).Concat(new[] { "ExtActEnd" }).ToArray())));
+            var canvas = Show(provider, Board(1, Part("Digital", ExtAction("On"))));
             Assert.Contains(Enumerable.Range(10, 40), x => Pixel(canvas, x, 20) != 0xFFFFFFu);
         }
 
