@@ -1,4 +1,3 @@
-using Drawer = MelviRix.Platform.Drawer.DrawIF;
 using System.Collections.Generic;
 using MelviRix.Graph.Core;
 using MelviRix.Platform;
@@ -37,8 +36,7 @@ namespace MelviRix.Graph.Control
             this.Text = (string)ParamHelper.GetParamValue(setting, "Text", typeof(string));
             // font settings
             FontName = (string)ParamHelper.GetParamValue(setting, "FontType", typeof(string));
-            var size = (int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int));
-            this.FontSize = ParamHelper.PixelsToPoints(size);
+            this.FontSize = ParamHelper.PixelsToPoints((int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int)));
             this.ForeColor = (PColor)ParamHelper.GetParamValue(setting, "FontColor", typeof(PColor));
             this.HorizontalAlignment = (Alignment)ParamHelper.GetParamValue(setting, "Arrangement", typeof(Alignment));
 
@@ -78,18 +76,18 @@ namespace MelviRix.Graph.Control
                 }
 
                 if (Fill)
-                    Drawer.FillEllipse(dc, loc, backColor);
+                    DrawIF.FillEllipse(dc, loc, backColor);
                 if (BorderOn)
-                    Drawer.DrawEllipse(dc, loc, borderColor, BorderWidth, BorderType);
+                    DrawIF.DrawEllipse(dc, loc, borderColor, BorderWidth, BorderType);
                 if (fontSize > 0)
                 {
                     var size = ParamHelper.PointsToPixels(fontSize);
                     var textloc = new System.Drawing.Rectangle(loc.X, loc.Y + (loc.Height - size) / 2, loc.Width, loc.Height);
-                    Drawer.DrawText(dc, textloc, fontSize, text, fontColor, HorizontalAlignment);
+                    DrawIF.DrawText(dc, textloc, fontSize, text, fontColor, HorizontalAlignment);
                 }
                 else
                 {
-                    Drawer.DrawSuitableText(dc, loc, text, fontColor, HorizontalAlignment);
+                    DrawIF.DrawSuitableText(dc, loc, text, fontColor, HorizontalAlignment);
                 }
             }
         }

@@ -52,7 +52,6 @@ namespace MelviRix.Graph.Control
             bool bRet = false;
             try
             {
-                var headerSize = Marshal.SizeOf(typeof(BlockHeader));
                 using (var fStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 using (var reader = new BinaryReader(fStream))
                 {
@@ -94,7 +93,7 @@ namespace MelviRix.Graph.Control
             catch (Exception ex)
             {
                 bRet = false;
-                System.Console.WriteLine("LoadSettingFile failed: {0}", ex.ToString());
+                Console.WriteLine("LoadSettingFile failed: {0}", ex.ToString());
             }
             return bRet;
         }
@@ -149,7 +148,6 @@ namespace MelviRix.Graph.Control
                 else if (type.Length > 0)
                 {
                     childList.Add(data);
-                    continue;
                 }
             }
         }
@@ -209,19 +207,9 @@ namespace MelviRix.Graph.Control
         {
             if (children != null)
             {
-                var oldBoard = children.Where(c =>
-                {
-                    var ret = false;
-                    if (c is Board) ret = (c as Board).Visible;
-                    return ret;
-                }).FirstOrDefault() as Board;
+                var oldBoard = children.Where(c => c is Board && (c as Board).Visible).FirstOrDefault() as Board;
 
-                var newBoard = children.Where(c =>
-                {
-                    var ret = false;
-                    if (c is Board) ret = (c as Board).DisplayNo == displayNo;
-                    return ret;
-                }).FirstOrDefault() as Board;
+                var newBoard = children.Where(c => c is Board && (c as Board).DisplayNo == displayNo).FirstOrDefault() as Board;
 
                 if (newBoard != null && oldBoard != newBoard)
                 {

@@ -19,12 +19,12 @@ namespace MelviRix.Graph.Control
         public GraphAction Action { get; set; } = new GraphAction();
         public List<GraphExtAction> ExtActions = new List<GraphExtAction>();
 
-        protected MelviRix.Data.Core.IDataProvider dataProvider;
+        protected IDataProvider dataProvider;
         protected DisplaySetting dispSetting;
 
         public GraphItem() : base(null, 0, 0, 0, 0) { }
 
-        public virtual void Setup(MelviRix.Data.Core.IDataProvider dataProvider, DisplaySetting displaySetting)
+        public virtual void Setup(IDataProvider dataProvider, DisplaySetting displaySetting)
         {
             this.dataProvider = dataProvider;
             this.dispSetting = displaySetting;

@@ -65,10 +65,9 @@ namespace MelviRix.Graph.Control
             base.SetSetting(setting, resMgr, eventMgr);
             Text = (String)ParamHelper.GetParamValue(setting, "Text", typeof(String));                  // 显示串
             FontName = (String)ParamHelper.GetParamValue(setting, "FontType", typeof(String));           // 字体类型
-            int tmpSize = (int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int));
-            FontSize = ParamHelper.PixelsToPoints(tmpSize);
+            FontSize = ParamHelper.PixelsToPoints((int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int)));
             ForeColor = (PColor)ParamHelper.GetParamValue(setting, "FontColor", typeof(PColor));          // 字体颜色
-            this.HorizontalAlignment = (Alignment)ParamHelper.GetParamValue(setting, "Arrangement", typeof(Alignment)); ; // 对齐方式
+            this.HorizontalAlignment = (Alignment)ParamHelper.GetParamValue(setting, "Arrangement", typeof(Alignment)); // 对齐方式
             BorderWidth = (int)ParamHelper.GetParamValue(setting, "LineWidth", typeof(int));
             BorderOn = (String)ParamHelper.GetParamValue(setting, "LineColor", typeof(String)) == "SelectColor";
             BorderColor = (PColor)ParamHelper.GetParamValue(setting, "LineColorDef", typeof(PColor));
@@ -110,9 +109,9 @@ namespace MelviRix.Graph.Control
                 }
                 if (fontSize > 0)
                 {
-                    int hight = ParamHelper.PointsToPixels(fontSize);
-                    var rect_ = new System.Drawing.Rectangle(rect.X, rect.Y + (rect.Height - hight) / 2, rect.Width, rect.Height);
-                    DrawIF.DrawText(dc, rect_, fontSize, text, foreColor, HorizontalAlignment, FontName);
+                    int height = ParamHelper.PointsToPixels(fontSize);
+                    var textRect = new System.Drawing.Rectangle(rect.X, rect.Y + (rect.Height - height) / 2, rect.Width, rect.Height);
+                    DrawIF.DrawText(dc, textRect, fontSize, text, foreColor, HorizontalAlignment, FontName);
                 }
                 else
                 {

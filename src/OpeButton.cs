@@ -189,8 +189,7 @@ namespace MelviRix.Graph.Control
             base.SetSetting(setting, resMgr, eventMgr);
             Text = (String)ParamHelper.GetParamValue(setting, "Text", typeof(String));
             FontName = (String)ParamHelper.GetParamValue(setting, "FontType", typeof(String));
-            int tmpSize = (int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int));
-            FontSize = ParamHelper.PixelsToPoints(tmpSize);
+            FontSize = ParamHelper.PixelsToPoints((int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int)));
             BorderWidth = (int)ParamHelper.GetParamValue(setting, "LineWidth", typeof(int));
             BorderOn = (String)ParamHelper.GetParamValue(setting, "LineColor", typeof(String)) == "SelectColor";
             BorderColor = (PColor)ParamHelper.GetParamValue(setting, "LineColorDef", typeof(PColor));
@@ -524,10 +523,9 @@ namespace MelviRix.Graph.Control
             {
                 PColor belowColor = default(PColor), aboveColor = default(PColor);
                 GraphObj.GetShadeColor(fillColor, ref belowColor, ref aboveColor);
-                System.Drawing.Rectangle rect_ = new System.Drawing.Rectangle(rect.Left, rect.Top, rect.Width, rect.Height);
                 float alfa = (float)(Math.Atan((rect.Height * 1.0) / rect.Width) * 180.0 / Math.PI);
-                DrawIF.FillPie(dc, rect_, -alfa, 180, aboveColor);
-                DrawIF.FillPie(dc, rect_, 180 - alfa, 180, belowColor);
+                DrawIF.FillPie(dc, rect, -alfa, 180, aboveColor);
+                DrawIF.FillPie(dc, rect, 180 - alfa, 180, belowColor);
                 System.Drawing.Rectangle rect2 = rect;
                 rect2.Inflate(-buttonShadowSize, -buttonShadowSize);
                 DrawIF.FillEllipse(dc, rect2, fillColor);
@@ -571,10 +569,9 @@ namespace MelviRix.Graph.Control
             if (fillOn)
             {
                 PColor dark = GraphObj.GetDarkColor(fillColor);
-                System.Drawing.Rectangle rect_ = new System.Drawing.Rectangle(rect.Left, rect.Top, rect.Width, rect.Height);
                 float alfa = (float)(Math.Atan((rect.Height * 1.0) / rect.Width) * 180.0 / Math.PI);
-                DrawIF.FillPie(dc, rect_, -alfa, 180, dark);
-                DrawIF.FillPie(dc, rect_, 180 - alfa, 180, dark);
+                DrawIF.FillPie(dc, rect, -alfa, 180, dark);
+                DrawIF.FillPie(dc, rect, 180 - alfa, 180, dark);
                 System.Drawing.Rectangle rect2 = rect;
                 rect2.Inflate(-buttonShadowSize, -buttonShadowSize);
                 DrawIF.FillEllipse(dc, rect2, fillColor);
@@ -626,14 +623,14 @@ namespace MelviRix.Graph.Control
         /// <param name="cornerStatus">转角状态</param>
         private static void DrawRectBorder(Object dc, System.Drawing.Rectangle rect, int borderWidth, PColor borderColor, CornerStatuses cornerStatus)
         {
-            System.Drawing.Rectangle rect_ = new System.Drawing.Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+            System.Drawing.Rectangle borderRect = new System.Drawing.Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
             if (cornerStatus == CornerStatuses.Square)
             {
-                DrawIF.DrawRectangle(dc, borderColor, rect_, borderWidth);
+                DrawIF.DrawRectangle(dc, borderColor, borderRect, borderWidth);
             }
             else
             {
-                DrawIF.DrawRoundRectangle(dc, rect_, borderColor, borderWidth);
+                DrawIF.DrawRoundRectangle(dc, borderRect, borderColor, borderWidth);
             }
         }
 
@@ -646,9 +643,8 @@ namespace MelviRix.Graph.Control
         /// <param name="borderColor">边框颜色</param>
         private static void DrawRoundBorder(Object dc, System.Drawing.Rectangle rect, int borderWidth, PColor borderColor)
         {
-            System.Drawing.Rectangle rect_ = rect;
-            rect_.Inflate(-borderWidth + 1, -borderWidth + 1);
-            DrawIF.DrawEllipse(dc, rect_, borderColor, borderWidth);
+            rect.Inflate(-borderWidth + 1, -borderWidth + 1);
+            DrawIF.DrawEllipse(dc, rect, borderColor, borderWidth);
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace MelviRix.Graph.Control
             this.Text = (string)ParamHelper.GetParamValue(setting, "Text", typeof(string));
             // フォント
             this.FontName = (string)ParamHelper.GetParamValue(setting, "FontType", typeof(string));
-            int fontSize_px = (int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int));
-            this.FontSize = ParamHelper.PixelsToPoints(fontSize_px);
+            this.FontSize = ParamHelper.PixelsToPoints((int)ParamHelper.GetParamValue(setting, "FontSize", typeof(int)));
             this.ForeColor = (PColor)ParamHelper.GetParamValue(setting, "FontColor", typeof(PColor));
             // 配置
             this.HorizontalAlignment = (Alignment)ParamHelper.GetParamValue(setting, "Arrangement", typeof(Alignment));
@@ -56,7 +55,7 @@ namespace MelviRix.Graph.Control
             this.CornerStatus = (CornerStatus)ParamHelper.GetParamValue(setting, "CornerStatus", typeof(CornerStatus));
 
             // 背景
-            this.Fill = ((string)ParamHelper.GetParamValue(setting, "Fill", typeof(string)) == "SelectColor"); ;
+            this.Fill = ((string)ParamHelper.GetParamValue(setting, "Fill", typeof(string)) == "SelectColor");
             PColor backColor = (PColor)ParamHelper.GetParamValue(setting, "FillColor", typeof(PColor));
             int transLev = (int)ParamHelper.GetParamValue(setting, "TransLevel", typeof(int));
             this.BackColor = new PColor((int)(255.0 * (1.0 - transLev / 100.0)), backColor.R, backColor.G, backColor.B);
@@ -68,7 +67,7 @@ namespace MelviRix.Graph.Control
         {
             System.Drawing.Rectangle realLoc = new System.Drawing.Rectangle();
 
-            if (IsVisible()==false) return;
+            if (!IsVisible()) return;
 
             GetLocation(ref realLoc);
 

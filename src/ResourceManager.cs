@@ -24,15 +24,7 @@ namespace MelviRix.Graph.Control
         public Image GetImage(string fileName)
         {
             Image result = null;
-            Image temp = null;
-            if(imageDict.TryGetValue(fileName, out temp)==true)
-            {
-                if(temp!=null)
-                {
-                    result = temp;
-                }
-            }
-
+            imageDict.TryGetValue(fileName, out result);
             return result;
         }
     }

@@ -64,8 +64,7 @@ namespace MelviRix.Graph.Control
 
             this.Text = (string)ParamHelper.GetParamValue(setting, "Text", typeof(String));
             this.FontName = (string)ParamHelper.GetParamValue(setting, "FontType", typeof(String));
-            int pix = (int)ParamHelper.GetParamValue(setting, "FontSize", typeof(Int32));
-            this.FontSize = ParamHelper.PixelsToPoints(pix);
+            this.FontSize = ParamHelper.PixelsToPoints((int)ParamHelper.GetParamValue(setting, "FontSize", typeof(Int32)));
             this.ForeColor = (PColor)ParamHelper.GetParamValue(setting, "FontColor", typeof(PColor));
             this.HorizontalAlignment = (Alignment)ParamHelper.GetParamValue(setting, "Arrangement", typeof(Alignment));
             this.DispDirect = (DispDirect)ParamHelper.GetParamValue(setting, "DispDirect", typeof(DispDirect));
