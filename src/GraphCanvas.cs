@@ -57,7 +57,7 @@ namespace MelviRix.Graph.Control
                 {
                     byte[] key = null;
                     byte[] content = null;
-                    string xmlContent = "";
+                    string settingText = "";
                     var imageBlocks = new Dictionary<string, Image>();
                     while (ReadBlock(reader, out key, out content))
                     {
@@ -65,8 +65,8 @@ namespace MelviRix.Graph.Control
                         var keyStr = Encoding.UTF8.GetString(key);
                         if (keyStr == "DisplayConf.SCD")
                         {
-                            // xml content
-                            xmlContent = Encoding.UTF8.GetString(content);
+                            // setting text
+                            settingText = Encoding.UTF8.GetString(content);
                             bRet = true;
                         }
                         else
@@ -83,9 +83,9 @@ namespace MelviRix.Graph.Control
                     this.resMgr.Setup(imageBlocks);
                     
                     // Setup board
-                    if (bRet && xmlContent.Length > 0)
+                    if (bRet && settingText.Length > 0)
                     {
-                        var lines = xmlContent.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+                        var lines = settingText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
                         this.SetSetting(lines.ToList(), this.resMgr, this.eventMgr);
                     }
                 }

@@ -15,7 +15,7 @@ namespace MelviRix.Graph.Control.Tests
     {
         class ClickableContainer : CanvasContainer
         {
-            public void Click(int x, int y)
+            public void ClickAt(int x, int y)
             {
                 var e = new MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, x, y, 0);
                 OnMouseDown(e);
@@ -45,7 +45,7 @@ namespace MelviRix.Graph.Control.Tests
                 var painted = new Bitmap(200, 150);
                 container.DrawToBitmap(painted, new System.Drawing.Rectangle(0, 0, 200, 150));
                 Assert.Equal(Color.FromArgb(0, 128, 0), painted.GetPixel(30, 20));
-                container.Click(30, 20);
+                container.ClickAt(30, 20);
                 Assert.Equal(new[] { "hello" }, log);
             }
         }
