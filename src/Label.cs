@@ -103,10 +103,7 @@ namespace MelviRix.Graph.Control
                     borderColor = extAction.BorderColor;
                     backColor = extAction.BackColor;
                 }
-                if (this.BorderOn || this.Fill) // 显示边框或填充
-                {
-                    DrawBorder(dc, rect, borderColor, BorderOn ? BorderWidth : 0, backColor, Fill, BorderType);
-                }
+                DrawBorder(dc, rect, borderColor, BorderOn ? BorderWidth : 0, backColor, Fill, BorderType); // 显示边框或填充
                 if (fontSize > 0)
                 {
                     int height = ParamHelper.PointsToPixels(fontSize);
