@@ -207,9 +207,9 @@ namespace MelviRix.Graph.Control
         {
             if (children != null)
             {
-                var oldBoard = children.Where(c => c is Board && (c as Board).Visible).FirstOrDefault() as Board;
+                var oldBoard = children.OfType<Board>().FirstOrDefault(b => b.Visible);
 
-                var newBoard = children.Where(c => c is Board && (c as Board).DisplayNo == displayNo).FirstOrDefault() as Board;
+                var newBoard = children.OfType<Board>().FirstOrDefault(b => b.DisplayNo == displayNo);
 
                 if (newBoard != null && oldBoard != newBoard)
                 {
